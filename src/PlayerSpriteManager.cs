@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Animates the "Playa"-tagged object's sprite, advancing one frame every eleven Update calls.
+/// </summary>
+public class PlayerSpriteManager : MonoBehaviour {
+
+	public Sprite currentTexture;
+	public Sprite[] frames;
+	int arrayIndex;
+	int frameCount;
+	SpriteRenderer catladyeditwithcats;
+	
+	// Use this for initialization
+	void Start () {
+		// Needs exactly one object tagged "Playa" in the scene, or the lookup returns null.
+		catladyeditwithcats = GameObject.FindGameObjectWithTag ("Playa").GetComponent ("SpriteRenderer") as SpriteRenderer;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		frameCount++;
+		if (frameCount >= 11) {
+			arrayIndex++;
+			if (arrayIndex >= frames.Length) {
+				arrayIndex = 0;
+			}
+			currentTexture = frames [arrayIndex];
+			frameCount = 0;
+		}
+		catladyeditwithcats.sprite = currentTexture;
+	}
+	
+}
