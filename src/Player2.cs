@@ -30,6 +30,7 @@ public class Player2 : MonoBehaviour {
 	void OnCollisionEnter (Collision col) {
 		if (col.collider.tag == "floor" || col.collider.tag == "platform") {
 			canJump = true;
+			jumpsTaken = 0;
 
 			if (col.collider.tag == "platform") {
 				// Hitting a platform whose left edge is ahead of the player gives a half-strength
@@ -41,19 +42,21 @@ public class Player2 : MonoBehaviour {
 			}
 		}
 
-		// An obstacle drops one random held cat and lowers the count; with no cat children the
-		// index is out of range.
+		// An obstacle drops one random held cat and lowers the count; with no cat children it
+		// drops none.
 		if (col.collider.tag == "Finish") {	
 			audio.Play ();
 			var cartSCripts = transform.GetComponentsInChildren<Cat> ();
-			var index = Random.Range (0, cartSCripts.Length);
-			var cartTransform = cartSCripts[index].transform;
-			// Unparented with gravity on, the cat falls away without colliding.
-			cartTransform.transform.parent = null;
-			cartTransform.rigidbody.detectCollisions = false;
-			cartTransform.rigidbody.isKinematic = false;
-			cartTransform.rigidbody.useGravity = true;
-			Score.instance.numberOfCats--;
+			if (cartSCripts.Length > 0) {
+				var index = Random.Range (0, cartSCripts.Length);
+				var cartTransform = cartSCripts[index].transform;
+				// Unparented with gravity on, the cat falls away without colliding.
+				cartTransform.transform.parent = null;
+				cartTransform.rigidbody.detectCollisions = false;
+				cartTransform.rigidbody.isKinematic = false;
+				cartTransform.rigidbody.useGravity = true;
+				Score.instance.numberOfCats--;
+			}
 		}	
 
 		if (col.collider.name == "EndLevel") {	

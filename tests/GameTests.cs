@@ -47,6 +47,12 @@ public class GameTests {
 		Run (150);
 		Press ("space");
 		Assert.Equal (player.jumpVel, body.velocity.y);
+		// one jump, then a landing, still leaves her double jump
+		Run (150);
+		Press ("space");
+		Run (5);
+		Press ("space");
+		Assert.Equal (player.jumpVel, body.velocity.y);
 	}
 
 	[Fact]
@@ -115,23 +121,30 @@ public class GameTests {
 		var y = held.position.y;
 		Run (1);
 		Assert.True (held.position.y < y);
+		// with none held it drops none, and throws nothing into the engine's log
+		var log = new System.IO.StringWriter ();
+		System.Console.SetOut (log);
+		GameObject.FindGameObjectWithTag ("Finish").transform.position = lady.transform.position + new Vector3 (2, 0, 0);
+		Run (20);
+		Assert.Equal (1, Score.instance.numberOfCats);
+		Assert.DoesNotContain ("Exception", log.ToString ());
 	}
 
 	[Fact]
-	public void PlatformsBounceHerAndLetHerThroughFromAbove () {
+	public void PlatformsLetHerThroughFromBelowAndBounceHer () {
 		var lady = Play ();
 		var body = lady.GetComponent<Rigidbody> ();
 		var platform = GameObject.FindGameObjectWithTag ("platform");
+		platform.transform.position = new Vector3 (0, 10, 0);
+		Run (1);
+		Assert.False (platform.GetComponent<Collider> ().enabled);
+		lady.transform.position = new Vector3 (0, 20, 0);
+		Run (1);
+		Assert.True (platform.GetComponent<Collider> ().enabled);
+		lady.transform.position = new Vector3 (0, 1, 0);
 		platform.transform.position = new Vector3 (5, 1, 0);
 		for (var i = 0; i < 50 && body.velocity.y <= 0; i++) Engine.Frame ();
 		Assert.Equal (lady.GetComponent<Player2> ().jumpVel / 2, body.velocity.y);
-		platform.transform.position = new Vector3 (0, 10, 0);
-		lady.transform.position = new Vector3 (0, 20, 0);
-		Run (1);
-		Assert.False (platform.GetComponent<Collider> ().enabled);
-		lady.transform.position = new Vector3 (0, 1, 0);
-		Run (1);
-		Assert.True (platform.GetComponent<Collider> ().enabled);
 	}
 
 	[Fact]
