@@ -46,15 +46,15 @@ public class Player2 : MonoBehaviour {
 		// drops none.
 		if (col.collider.tag == "Finish") {	
 			audio.Play ();
-			var cartSCripts = transform.GetComponentsInChildren<Cat> ();
-			if (cartSCripts.Length > 0) {
-				var index = Random.Range (0, cartSCripts.Length);
-				var cartTransform = cartSCripts[index].transform;
+			var catScripts = transform.GetComponentsInChildren<Cat> ();
+			if (catScripts.Length > 0) {
+				var index = Random.Range (0, catScripts.Length);
+				var catTransform = catScripts[index].transform;
 				// Unparented with gravity on, the cat falls away without colliding.
-				cartTransform.transform.parent = null;
-				cartTransform.rigidbody.detectCollisions = false;
-				cartTransform.rigidbody.isKinematic = false;
-				cartTransform.rigidbody.useGravity = true;
+				catTransform.parent = null;
+				catTransform.rigidbody.detectCollisions = false;
+				catTransform.rigidbody.isKinematic = false;
+				catTransform.rigidbody.useGravity = true;
 				Score.instance.numberOfCats--;
 			}
 		}	
