@@ -17,7 +17,7 @@ public class Cat : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		kittiesrunningaway = gameObject.GetComponent ("SpriteRenderer") as SpriteRenderer;
+		kittiesrunningaway = gameObject.GetComponent<SpriteRenderer> ();
 	}
 
 	// Update is called once per frame

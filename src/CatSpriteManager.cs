@@ -14,7 +14,7 @@ public class CatSpriteManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		kittiesrunningaway = gameObject.GetComponent ("SpriteRenderer") as SpriteRenderer;
+		kittiesrunningaway = gameObject.GetComponent<SpriteRenderer> ();
 		kittiesrunningaway.color = Color.red;
 	}
 	

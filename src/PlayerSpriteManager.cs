@@ -14,7 +14,7 @@ public class PlayerSpriteManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Needs exactly one object tagged "Playa" in the scene, or the lookup returns null.
-		catladyeditwithcats = GameObject.FindGameObjectWithTag ("Playa").GetComponent ("SpriteRenderer") as SpriteRenderer;
+		catladyeditwithcats = GameObject.FindGameObjectWithTag ("Playa").GetComponent<SpriteRenderer> ();
 	}
 	
 	// Update is called once per frame

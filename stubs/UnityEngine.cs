@@ -43,7 +43,6 @@ namespace UnityEngine {
 		public GameObject (string name) { this.name = name; AddComponent<Transform> (); Engine.objects.Add (this); }
 		public T AddComponent<T> () where T : Component, new() { var c = new T { gameObject = this }; components.Add (c); return c; }
 		public T GetComponent<T> () where T : Component { return components.OfType<T> ().FirstOrDefault (); }
-		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type); }
 		public static GameObject FindGameObjectWithTag (string tag) { return Engine.objects.FirstOrDefault (o => o.tag == tag); }
 	}
 
