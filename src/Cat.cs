@@ -12,12 +12,12 @@ public class Cat : MonoBehaviour {
 	AudioSource myAudio;
 	public float movementSpeed = 1f;
 	public Vector3 spawnSpot = new Vector3(0f, 2f, 0f);
-	SpriteRenderer kittiesrunningaway;
+	SpriteRenderer spriteRenderer;
 	public static bool runningTowards = true; //false = running away from player
 
 	// Use this for initialization
 	void Start () {
-		kittiesrunningaway = gameObject.GetComponent<SpriteRenderer> ();
+		spriteRenderer = gameObject.GetComponent<SpriteRenderer> ();
 	}
 
 	// Update is called once per frame
@@ -29,12 +29,12 @@ public class Cat : MonoBehaviour {
 			// show red.
 			if (Score.instance.numberOfCats < 3){
 			runningTowards = false;
-			kittiesrunningaway.color = Color.white;
+			spriteRenderer.color = Color.white;
 
 			}
 			else if (Score.instance.numberOfCats >= 3){
 			runningTowards = true;
-			kittiesrunningaway.color = Color.red;
+			spriteRenderer.color = Color.red;
 
 			}
 

@@ -10,12 +10,12 @@ public class CatSpriteManager : MonoBehaviour {
 	public Sprite[] frames;
 	int arrayIndex;
 	int frameCount;
-	SpriteRenderer kittiesrunningaway;
+	SpriteRenderer spriteRenderer;
 	
 	// Use this for initialization
 	void Start () {
-		kittiesrunningaway = gameObject.GetComponent<SpriteRenderer> ();
-		kittiesrunningaway.color = Color.red;
+		spriteRenderer = gameObject.GetComponent<SpriteRenderer> ();
+		spriteRenderer.color = Color.red;
 	}
 	
 	// Update is called once per frame
@@ -30,7 +30,7 @@ public class CatSpriteManager : MonoBehaviour {
 			currentTexture = frames [arrayIndex];
 			frameCount = 0;
 			}
-		kittiesrunningaway.sprite = currentTexture;
+		spriteRenderer.sprite = currentTexture;
 		}
 		
 	}

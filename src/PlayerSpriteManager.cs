@@ -9,12 +9,12 @@ public class PlayerSpriteManager : MonoBehaviour {
 	public Sprite[] frames;
 	int arrayIndex;
 	int frameCount;
-	SpriteRenderer catladyeditwithcats;
+	SpriteRenderer spriteRenderer;
 	
 	// Use this for initialization
 	void Start () {
 		// Needs exactly one object tagged "Playa" in the scene, or the lookup returns null.
-		catladyeditwithcats = GameObject.FindGameObjectWithTag ("Playa").GetComponent<SpriteRenderer> ();
+		spriteRenderer = GameObject.FindGameObjectWithTag ("Playa").GetComponent<SpriteRenderer> ();
 	}
 	
 	// Update is called once per frame
@@ -28,7 +28,7 @@ public class PlayerSpriteManager : MonoBehaviour {
 			currentTexture = frames [arrayIndex];
 			frameCount = 0;
 		}
-		catladyeditwithcats.sprite = currentTexture;
+		spriteRenderer.sprite = currentTexture;
 	}
 	
 }
