@@ -61,8 +61,8 @@ public class CatSpawner : MonoBehaviour {
 	public void spawnCat(){
 		// Random.Range with ints excludes the upper bound, so every list entry can be picked; an
 		// empty list throws.
-		GameObject theCats = catTypes[Random.Range (0, catTypes.Count)];
-		Instantiate (theCats, spawnLocation.position, Quaternion.identity);
+		GameObject catType = catTypes[Random.Range (0, catTypes.Count)];
+		Instantiate (catType, spawnLocation.position, Quaternion.identity);
 	}
 
 
